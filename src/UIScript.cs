@@ -73,6 +73,8 @@ public class UIScript : MonoBehaviour {
 		whiteDices = greenDices = blueDices = redDices = null;
 
 		whiteMinScore = greenMinScore = blueMinScore = redMinScore = 1;
+		// Static, so zeroed here with the colour counts when the scene is entered again.
+		totalNumber = 0;
 		gatherDicesOn = throwAllOn = throwBrokenOn = false;
 
 		// Defaults for the option sliders; optionsScript overwrites them when the player moves a
