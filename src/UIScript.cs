@@ -77,11 +77,12 @@ public class UIScript : MonoBehaviour {
 		totalNumber = 0;
 		gatherDicesOn = throwAllOn = throwBrokenOn = false;
 
-		// Defaults for the option sliders; optionsScript overwrites them when the player moves a
-		// slider.
+		// Defaults for the option sliders and toggles, which start afresh with the Options scene;
+		// optionsScript overwrites them when the player moves one.
 		dicePhysics.dicesVelocity = 0.7f;
 		dicePhysics.dicesVolume = 0.5f;
 		dicePhysics.smartHighlighting = true;
+		dicePhysics.soundsEnabled = true;
 	}
 
 	/******** Update fonction ********/

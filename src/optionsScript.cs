@@ -90,9 +90,7 @@ public class optionsScript : MonoBehaviour {
 	/* Change the highlighting mode */
 	public void toggleSmartHighlighting()
 	{
-		// Flips the shared flag instead of reading the toggle, so both start in step only if the
-		// toggle starts on.
-		dicePhysics.smartHighlighting = ! dicePhysics.smartHighlighting;
+		dicePhysics.smartHighlighting = smartHighlightingToggle.isOn;
 	}
 
 	/* Enable or disable shadows */

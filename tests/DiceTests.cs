@@ -164,11 +164,15 @@ public class DiceTests : GameTest {
 	}
 
 	[Fact]
-	public void NoDiceSoundPlaysWhenTheyAreOff()
+	public void NoDiceSoundPlaysWhenTheyAreOffUntilMainIsEnteredAgain()
 	{
 		play("Main", "wait 0.1", "press UIScript.addDice red", "press UIScript.openOptions", "wait 0.1", "set diceSoundsToggle off", "land 1 6 3");
 		AudioSource sound = dice()[0].GetComponent<AudioSource>();
 		Assert.Null(sound.clip);
 		Assert.False(sound.isPlaying);
+
+		// The Options scene loads again with its toggle on, and the sounds follow it.
+		run("press optionsScript.exitToMenu", "press menuScript.enterTheTavern", "wait 0.1", "press UIScript.addDice red", "land 1 6 3");
+		Assert.True(dice()[0].GetComponent<AudioSource>().isPlaying);
 	}
 }

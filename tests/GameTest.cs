@@ -14,7 +14,6 @@ public abstract class GameTest {
 	protected GameTest()
 	{
 		Console.SetError(TextWriter.Null);
-		dicePhysics.soundsEnabled = true;
 	}
 
 	protected static void play(string scene, params string[] commands)
