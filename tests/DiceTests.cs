@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/* Jobs 3 to 11: the dice table, and the rules they rest on */
+/* The dice table, and the rules it rests on */
 public class DiceTests : GameTest {
 
 	static readonly string[] counts = { "countRed", "countBlue", "countGreen", "countWhite" };

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/* Jobs 1, 2 and 15: intro, menu and options menu */
+/* The intro, the menu and the options menu */
 public class ScenesTests : GameTest {
 
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using Xunit;
 
-/* Jobs 12, 13, 14 and 16: candle, music, ambient sound and shadows, and the rules they rest on */
+/* The candle, the music, the ambient sound and the shadows, and the rules they rest on */
 public class SoundAndLightTests : GameTest {
 
 	[Fact]
