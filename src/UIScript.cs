@@ -128,23 +128,23 @@ public class UIScript : MonoBehaviour {
 		/* Update Ratios */
 
 		/* Security for 0-div */
-		if(redNumber > 0) { redRatio = (float) redValids / (float) redNumber; }
+		if(redNumber > 0) { redRatio = (float) redValids / redNumber; }
 		else { redRatio = 0; }
 
 		// Ratio is successes over the counted dice, e.g. 3 valid of 4 green gives 0.75; a die that
 		// is broken counts in the divisor but not in the numerator.
-		if(greenNumber > 0) { greenRatio =  (float) greenValids / (float) greenNumber; }
+		if(greenNumber > 0) { greenRatio =  (float) greenValids / greenNumber; }
 		else { greenRatio = 0; }
 
-		if(blueNumber > 0) { blueRatio = (float) blueValids / (float) blueNumber; }
+		if(blueNumber > 0) { blueRatio = (float) blueValids / blueNumber; }
 		else { blueRatio = 0; }
 
-		if(whiteNumber > 0) { whiteRatio =  (float) whiteValids / (float) whiteNumber; }
+		if(whiteNumber > 0) { whiteRatio =  (float) whiteValids / whiteNumber; }
 		else { whiteRatio = 0; }
 
 		// Pooled rate, not a mean of the colour rates: 1 of 1 red and 0 of 3 blue gives 0.25, not
 		// 0.5.
-		if(redNumber + blueNumber + greenNumber + whiteNumber > 0) { averageRatio = (float) (whiteValids + blueValids + redValids + greenValids) / (float) (redNumber + blueNumber + greenNumber + whiteNumber); }
+		if(redNumber + blueNumber + greenNumber + whiteNumber > 0) { averageRatio = (float) (whiteValids + blueValids + redValids + greenValids) / (redNumber + blueNumber + greenNumber + whiteNumber); }
 		else { averageRatio = 0; }
 
 		/* Update the displayed values */
