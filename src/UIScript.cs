@@ -32,7 +32,7 @@ public class UIScript : MonoBehaviour {
 	/************ Constants ************/
 	private const float GATHER_FORCE = 1.2f;
 	/// <summary>
-	/// Also the upper bound of every random torque axis, so torque on each axis falls in -10 to 10.
+	/// Also bounds every random torque axis on both sides, so torque on each axis falls in -10 to 10.
 	/// </summary>
 	private const float THROW_FORCE = 10f;
 
@@ -237,7 +237,7 @@ public class UIScript : MonoBehaviour {
 
 		// Spawned above the table centre so the die falls and settles onto a face.
 		GameObject newDice = Instantiate(dice, new Vector3(0, 3, 0), Quaternion.Euler(new Vector3(0,0,0)));
-		newDice.GetComponent<Rigidbody>().AddTorque(Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE));
+		newDice.GetComponent<Rigidbody>().AddTorque(Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE));
 			
 		UpdateCount(color, 1);
 	}
@@ -260,7 +260,7 @@ public class UIScript : MonoBehaviour {
 		}
 
 		GameObject newDice = Instantiate(dice, new Vector3(0, 3, 0), Quaternion.Euler(new Vector3(0,0,0)));
-		newDice.GetComponent<Rigidbody>().AddTorque(Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE));
+		newDice.GetComponent<Rigidbody>().AddTorque(Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE));
 			
 		UpdateCount(strColor, 1);
 	}
@@ -423,7 +423,7 @@ public class UIScript : MonoBehaviour {
 					// can land on a face.
 					direction = new Vector3(Random.Range(-0.1f, 0.1f), 0.8f, Random.Range(-0.1f, 0.1f));
 					dice.GetComponent<Rigidbody>().AddForce(direction * THROW_FORCE);
-					dice.GetComponent<Rigidbody>().AddTorque(Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE));
+					dice.GetComponent<Rigidbody>().AddTorque(Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE));
 				}
 			}
 		}
@@ -441,7 +441,7 @@ public class UIScript : MonoBehaviour {
 				// Wider sideways spread than throwBroken scatters the dice across the table.
 				direction = new Vector3(Random.Range(-1f, 1f), 0.8f, Random.Range(-1f, 1f));
 				dice.GetComponent<Rigidbody>().AddForce(direction * THROW_FORCE);
-				dice.GetComponent<Rigidbody>().AddTorque(Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE), Random.Range(-10, THROW_FORCE));
+				dice.GetComponent<Rigidbody>().AddTorque(Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE), Random.Range(-THROW_FORCE, THROW_FORCE));
 			}
 		}
 	}
